@@ -1,0 +1,25 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Animation;
+using Microsoft.Windows.Design;
+using Microsoft.Windows.Design.Metadata;
+using Microsoft.Windows.Design.Model;
+using Microsoft.Windows.Design.PropertyEditing;
+
+namespace Microsoft.Phone.Controls.Design
+{
+    internal class PanoramaItemInitializer : DefaultInitializer
+    {
+        /// <summary>
+        /// Gives a PanoramaItem dropped from the toolbox an empty Grid as content and the header
+        /// "item".
+        /// </summary>
+        public override void InitializeDefaults(ModelItem item)
+        {
+            ModelItem grid = ModelFactory.CreateItem(item.Context, typeof(Grid));
+            item.Properties["Content"].SetValue(grid);
+
+            item.Properties["Header"].SetValue("item");
+        }
+    }
+}
