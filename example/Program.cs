@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Controls;
 using Microsoft.Phone.Controls;
 using Microsoft.Windows.Design;
 using Microsoft.Windows.Design.Metadata;
+using Microsoft.Windows.Design.Model;
 
 namespace Example
 {
@@ -19,6 +21,41 @@ namespace Example
             // The designer finds the metadata provider through the assembly's ProvideMetadata attribute.
             AttributeTable table = DesignerHost.LoadMetadata(Assembly.Load("Microsoft.Phone.Controls.Design")).AttributeTable;
             PrintMetadata(table);
+
+            EditingContext context = new EditingContext(table);
+            Console.WriteLine("== Toolbox drops");
+            ModelItem panorama = DesignerHost.Drop(context, typeof(Panorama));
+            ModelItem pivot = DesignerHost.Drop(context, typeof(Pivot));
+            PrintControl(panorama);
+            PrintControl(pivot);
+            PrintControl(DesignerHost.Drop(context, typeof(PanoramaItem)));
+            PrintControl(DesignerHost.Drop(context, typeof(PivotItem)));
+
+            Console.WriteLine("== Items collection editor: Add");
+            DesignerHost.AddNewItem(panorama, "Items");
+            DesignerHost.AddNewItem(pivot, "Items");
+            PrintControl(panorama);
+            PrintControl(pivot);
+        }
+
+        private static void PrintControl(ModelItem item)
+        {
+            object control = item.View.PlatformObject;
+            if (control is ItemsControl pages)
+            {
+                object title = control is Panorama panorama ? panorama.Title : ((Pivot)control).Title;
+                Console.WriteLine("{0} \"{1}\" {2}x{3}, pages: {4}", item.ItemType.Name, title, pages.Width, pages.Height, string.Join(", ", pages.Items.Select(Describe)));
+            }
+            else
+            {
+                Console.WriteLine("{0} {1}", item.ItemType.Name, Describe(control));
+            }
+        }
+
+        private static string Describe(object page)
+        {
+            HeaderedContentControl headered = (HeaderedContentControl)page;
+            return string.Format("\"{0}\" ({1})", headered.Header, headered.Content?.GetType().Name ?? "empty");
         }
 
         private static void PrintMetadata(AttributeTable table)

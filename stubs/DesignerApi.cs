@@ -12,6 +12,7 @@ using Microsoft.Windows.Design.Features;
 using Microsoft.Windows.Design.Interaction;
 using Microsoft.Windows.Design.Metadata;
 using Microsoft.Windows.Design.Model;
+using Microsoft.Windows.Design.PropertyEditing;
 
 namespace Microsoft.Windows.Design
 {
@@ -93,6 +94,38 @@ namespace Microsoft.Windows.Design
         public static IEnumerable<Type> GetFeatureProviderTypes(AttributeTable table, Type type)
         {
             return table.GetCustomAttributes(type).OfType<FeatureAttribute>().Select(feature => feature.FeatureProviderType);
+        }
+
+        /// <summary>
+        /// Creates each feature provider of the kind T that the table attaches to a type.
+        /// </summary>
+        public static IEnumerable<T> CreateFeatures<T>(AttributeTable table, Type type)
+        {
+            return GetFeatureProviderTypes(table, type).Where(typeof(T).IsAssignableFrom).Select(Activator.CreateInstance).Cast<T>();
+        }
+
+        /// <summary>
+        /// A drop from the toolbox: makes the item and runs each DefaultInitializer of its type.
+        /// </summary>
+        public static ModelItem Drop(EditingContext context, Type type)
+        {
+            ModelItem item = ModelFactory.CreateItem(context, type);
+            foreach (DefaultInitializer initializer in CreateFeatures<DefaultInitializer>(context.AttributeTable, type))
+            {
+                initializer.InitializeDefaults(item);
+            }
+            return item;
+        }
+
+        /// <summary>
+        /// The collection editor's "Add": the property's NewItemTypes factory makes the new item,
+        /// which is added to the collection.
+        /// </summary>
+        public static ModelItem AddNewItem(ModelItem owner, string propertyName)
+        {
+            NewItemTypesAttribute newItemTypes = owner.Context.AttributeTable.GetCustomAttributes(owner.ItemType, propertyName).OfType<NewItemTypesAttribute>().First();
+            NewItemFactory factory = (NewItemFactory)Activator.CreateInstance(newItemTypes.FactoryType);
+            return owner.Properties[propertyName].Collection.Add(factory.CreateInstance(newItemTypes.Types[0]));
         }
     }
 }

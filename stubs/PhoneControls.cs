@@ -64,6 +64,11 @@ namespace System.Windows.Controls
         public object Content { get; set; }
     }
 
+    public class HeaderedContentControl : ContentControl
+    {
+        public object Header { get; set; }
+    }
+
     public class ItemsControl : FrameworkElement
     {
         public List<object> Items { get; } = new List<object>();
@@ -92,9 +97,8 @@ namespace Microsoft.Phone.Controls
         }
     }
 
-    public class PanoramaItem : ContentControl
+    public class PanoramaItem : HeaderedContentControl
     {
-        public object Header { get; set; }
     }
 
     public class Pivot : ItemsControl
@@ -110,9 +114,8 @@ namespace Microsoft.Phone.Controls
         }
     }
 
-    public class PivotItem : ContentControl
+    public class PivotItem : HeaderedContentControl
     {
-        public object Header { get; set; }
     }
 }
 

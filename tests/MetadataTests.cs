@@ -15,6 +15,14 @@ namespace Microsoft.Phone.Controls.Design.Tests
     {
         internal static readonly Assembly DesignAssembly = Assembly.Load("Microsoft.Phone.Controls.Design");
 
+        /// <summary>
+        /// A new design surface with the table that the designer reads from the assembly.
+        /// </summary>
+        internal static EditingContext NewContext()
+        {
+            return new EditingContext(DesignerHost.LoadMetadata(DesignAssembly).AttributeTable);
+        }
+
         [Fact]
         public void DesignerReadsTheTableThroughProvideMetadata()
         {
