@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Controls;
 using Microsoft.Phone.Controls;
 using Microsoft.Windows.Design;
+using Microsoft.Windows.Design.Interaction;
 using Microsoft.Windows.Design.Metadata;
 using Microsoft.Windows.Design.Model;
 
@@ -36,6 +37,39 @@ namespace Example
             DesignerHost.AddNewItem(pivot, "Items");
             PrintControl(panorama);
             PrintControl(pivot);
+
+            Console.WriteLine("== Context menu");
+            ModelItem menuPanorama = DesignerHost.Drop(context, typeof(Panorama));
+            RunMenuAction(context, menuPanorama, "Add PanoramaItem");
+            Panorama shownPanorama = (Panorama)menuPanorama.View.PlatformObject;
+            Console.WriteLine("  DefaultItem: {0}", Describe(shownPanorama.DefaultItem));
+            ModelItem menuPivot = DesignerHost.Drop(context, typeof(Pivot));
+            RunMenuAction(context, menuPivot, "Add PivotItem");
+            Pivot shownPivot = (Pivot)menuPivot.View.PlatformObject;
+            Console.WriteLine("  SelectedIndex: {0}", shownPivot.SelectedIndex);
+
+            Console.WriteLine("== Selecting the content of the first page");
+            SelectionOperations.Select(context, menuPanorama.Properties["Items"].Collection[0].Properties["Content"].Value);
+            Console.WriteLine("Panorama DefaultItem: {0}", Describe(shownPanorama.DefaultItem));
+            SelectionOperations.Select(context, menuPivot.Properties["Items"].Collection[0].Properties["Content"].Value);
+            Console.WriteLine("Pivot SelectedIndex: {0}", shownPivot.SelectedIndex);
+
+            Console.WriteLine("== Design-mode value of an unset DefaultItem");
+            Console.WriteLine("Panorama.DefaultItem set: {0}; shown: {1}", ((Panorama)panorama.View.PlatformObject).DefaultItem ?? "none",
+                Describe(DesignerHost.GetDesignModeValue(panorama, new PropertyIdentifier(typeof(Panorama), "DefaultItem"))));
+        }
+
+        /// <summary>
+        /// Selects the item, runs the named action of its context menu and prints what it did.
+        /// </summary>
+        private static void RunMenuAction(EditingContext context, ModelItem item, string displayName)
+        {
+            SelectionOperations.Select(context, item);
+            DesignerHost.GetMenuActions(context).Single(action => action.DisplayName == displayName).Run(context);
+            Console.WriteLine("After \"{0}\":", displayName);
+            PrintControl(item);
+            ModelItem selected = context.Selection.PrimarySelection;
+            Console.WriteLine("  selected: {0} of page {1}", selected.ItemType.Name, Describe(selected.Parent.View.PlatformObject));
         }
 
         private static void PrintControl(ModelItem item)

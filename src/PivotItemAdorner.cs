@@ -3,9 +3,11 @@ using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Windows.Design.Interaction;
 using Microsoft.Windows.Design.Model;
+using Microsoft.Windows.Design.Policies;
 
 namespace Microsoft.Phone.Controls.Design
 {
+    [UsesItemPolicy(typeof(PivotItemSelectedPolicy))]
     internal class PivotItemAdorner : AdornerProvider
     {
         /// <summary>

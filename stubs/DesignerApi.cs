@@ -12,6 +12,7 @@ using Microsoft.Windows.Design.Features;
 using Microsoft.Windows.Design.Interaction;
 using Microsoft.Windows.Design.Metadata;
 using Microsoft.Windows.Design.Model;
+using Microsoft.Windows.Design.Policies;
 using Microsoft.Windows.Design.PropertyEditing;
 
 namespace Microsoft.Windows.Design
@@ -126,6 +127,32 @@ namespace Microsoft.Windows.Design
             NewItemTypesAttribute newItemTypes = owner.Context.AttributeTable.GetCustomAttributes(owner.ItemType, propertyName).OfType<NewItemTypesAttribute>().First();
             NewItemFactory factory = (NewItemFactory)Activator.CreateInstance(newItemTypes.FactoryType);
             return owner.Properties[propertyName].Collection.Add(factory.CreateInstance(newItemTypes.Types[0]));
+        }
+
+        /// <summary>
+        /// The context menu of the primary selection: the actions of each context-menu provider
+        /// that the table attaches to its type.
+        /// </summary>
+        public static IEnumerable<MenuAction> GetMenuActions(EditingContext context)
+        {
+            return CreateFeatures<PrimarySelectionContextMenuProvider>(context.AttributeTable, context.Selection.PrimarySelection.ItemType).SelectMany(provider => provider.Items);
+        }
+
+        /// <summary>
+        /// The value that the design surface shows for a property: the one that is set, passed
+        /// through each DesignModeValueProvider of the item's type that names the property.
+        /// </summary>
+        public static object GetDesignModeValue(ModelItem item, PropertyIdentifier identifier)
+        {
+            object value = item.ItemType.GetProperty(identifier.Name).GetValue(item.View.PlatformObject);
+            foreach (DesignModeValueProvider provider in CreateFeatures<DesignModeValueProvider>(item.Context.AttributeTable, item.ItemType))
+            {
+                if (provider.Properties.Contains(identifier))
+                {
+                    value = provider.TranslatePropertyValue(item, identifier, value);
+                }
+            }
+            return value;
         }
     }
 }
@@ -507,17 +534,32 @@ namespace Microsoft.Windows.Design.Interaction
 
     public static class SelectionOperations
     {
+        /// <summary>
+        /// Makes the item the selection, then activates each adorner that the table attaches to a
+        /// type on the items of that type that the adorner's policy picks from the selection.
+        /// </summary>
         public static void Select(EditingContext context, ModelItem item)
         {
-            context.Selection = new Selection(item);
+            Selection selection = new Selection(item);
+            context.Selection = selection;
+            foreach (Type type in context.AttributeTable.AttributedTypes)
+            {
+                foreach (AdornerProvider adorner in DesignerHost.CreateFeatures<AdornerProvider>(context.AttributeTable, type))
+                {
+                    UsesItemPolicyAttribute usesItemPolicy = adorner.GetType().GetCustomAttribute<UsesItemPolicyAttribute>();
+                    SelectionPolicy policy = (SelectionPolicy)Activator.CreateInstance(usesItemPolicy?.ItemPolicyType ?? typeof(SelectionPolicy));
+                    foreach (ModelItem policyItem in policy.GetPolicyItems(selection).Where(policyItem => type.IsAssignableFrom(policyItem.ItemType)))
+                    {
+                        adorner.Activate(policyItem);
+                    }
+                }
+            }
         }
     }
 }
 
 namespace Microsoft.Windows.Design.Policies
 {
-    using Microsoft.Windows.Design.Interaction;
-
     /// <summary>
     /// Picks the items that a feature works on for a selection; this base picks the primary
     /// selection alone.
