@@ -25,19 +25,19 @@ namespace Microsoft.Phone.Controls.Design
             // are not matched because the type test uses equality.
             if (1 == e.Selection.SelectionCount && (typeof(Panorama) == e.Selection.PrimarySelection.ItemType))
             {
-                ModelItem pivot = e.Selection.PrimarySelection;
-                if (null != pivot)
+                ModelItem panorama = e.Selection.PrimarySelection;
+                if (null != panorama)
                 {
                     ModelItem newItem = ModelFactory.CreateItem(e.Context, typeof(PanoramaItem), null);
                     // Header is numbered from the current count before the add, so a Panorama with
                     // 2 pages gets "item3".
-                    newItem.Properties["Header"].SetValue("item" + (pivot.Properties["Items"].Collection.Count + 1));
+                    newItem.Properties["Header"].SetValue("item" + (panorama.Properties["Items"].Collection.Count + 1));
 
                     ModelItem newGrid = ModelFactory.CreateItem(e.Context, typeof(Grid), null);
                     newItem.Properties["Content"].SetValue(newGrid);
 
                     // The page is added to Items only after its header and content are set.
-                    pivot.Properties["Items"].Collection.Add(newItem);
+                    panorama.Properties["Items"].Collection.Add(newItem);
 
                     // Selecting the inner Grid, not the page, lets the user start placing content
                     // at once.
