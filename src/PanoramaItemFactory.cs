@@ -16,13 +16,11 @@ namespace Microsoft.Phone.Controls.Design
         /// </summary>
         public override object CreateInstance(Type type)
         {
-            PanoramaItem item;
-            item = new PanoramaItem
+            return new PanoramaItem
             {
                 Header = "item",
                 Content = new Grid()
             };
-            return item;
         }
     }
 }

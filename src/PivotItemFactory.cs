@@ -16,13 +16,11 @@ namespace Microsoft.Phone.Controls.Design
         /// </summary>
         public override object CreateInstance(Type type)
         {
-            PivotItem item;
-            item = new PivotItem
+            return new PivotItem
             {
                 Header = "item",
                 Content = new Grid()
             };
-            return item;
         }
     }
 }
