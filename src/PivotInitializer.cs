@@ -26,8 +26,6 @@ namespace Microsoft.Phone.Controls.Design
                 {
                     Header = string.Format("item {0}", i),
                     Content = new Grid()
-                    {
-                    }
                 };
                 item.Properties["Items"].Collection.Add(pivotItem);
             }
